@@ -1,0 +1,267 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Drives the shop's action button for the skin panel currently snapped in the scroll view: buy
+/// with coins, unlock by ad, premium pack, or select an owned skin.
+/// </summary>
+public class Buy : MonoBehaviour
+{
+    public Sprite buy100;
+    public Sprite buy200;
+    public Sprite buy250;
+    public Sprite buy300;
+    public Sprite contvip;
+    public Sprite Use;
+    public Sprite Nothing;
+    public Sprite Checked;
+    public string currentButton;    
+    public GameObject scrl;
+    public GameObject shop;
+    public GameObject partBuying;
+    public GameObject coin;
+    private GameObject cj;
+    public AudioClip success;
+    public GameObject player;
+    private GameObject[] balls;
+    private GameObject[] backs;
+    public GameObject pur;
+    public Sprite[] Skins;
+    public Color[] colors;
+    public GameObject anim;
+    private Image ck;
+    private int cl;
+    private SnapScrolling cm;
+    public GameObject AddCoin;
+    public GameObject adv;
+    public GameObject anima;
+    public GameObject Adv;
+    public GameObject direction;
+    public GameObject unlock;
+    public GameObject ad;
+    public GameObject animaa;
+    public GameObject animf;
+    /// <summary>
+    /// Alpha 0 hides an element while keeping it in the scene; bo restores full opacity.
+    /// </summary>
+    Color bn = new Color (1f, 1f, 1f, 0f);
+    Color bo = new Color (1f, 1f, 1f, 1f);
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Skin "0" being unmarked means a first run, so default prefs are seeded once and skin 0
+        // is owned from the start.
+        if (PlayerPrefs.GetString("0") != "Bought")
+        {
+            PlayerPrefs.SetString("0", "Bought");
+            PlayerPrefs.SetString("currentBall", "0");
+            PlayerPrefs.SetInt("SkinsBought", 1);
+            PlayerPrefs.SetString("Audio", "on");
+            PlayerPrefs.SetInt("Catches", 0);
+            PlayerPrefs.SetInt("Golds", 0); 
+        }
+        cm = scrl.GetComponent<SnapScrolling>();
+        ck = GetComponent<Image>();
+        if (player == null)
+        {
+            player = GameObject.FindGameObjectWithTag("Player");
+        }
+        // A missing or unparsable value leaves icurrB at 0, the default skin.
+        string currB = PlayerPrefs.GetString("currentBall");
+        int icurrB;
+        int.TryParse(currB, out icurrB);
+        scrl.GetComponent<SnapScrolling>().PosToTheBall(icurrB);
+        // Skins and colors are indexed by the same panel ID, so both arrays need an entry for
+        // every panel.
+        player.GetComponent<SpriteRenderer>().sprite = Skins[icurrB];
+        player.GetComponent<TrailRenderer>().material.color = colors[icurrB];
+        CurrentScore.skins = Skins;
+        CurrentScore.colors = colors;
+    }
+    public void AddCoinOn()
+    {       
+        AddCoin.GetComponent<Image>().color = bo;
+        AddCoin.GetComponent<BoxCollider2D>().enabled = true;
+        adv.GetComponent<SpriteRenderer>().color = bo;
+        coin.GetComponent<SpriteRenderer>().color = bo;
+        anim.GetComponent<Animation>().Play("coin");
+        anima.GetComponent<Animation>().Play("Ad");
+    }
+    public void AddCoinOff()
+    {
+        
+        AddCoin.GetComponent<Image>().color = bn;
+        AddCoin.GetComponent<BoxCollider2D>().enabled = false;
+        adv.GetComponent<SpriteRenderer>().color = bn;
+        coin.GetComponent<SpriteRenderer>().color = bn;
+    }
+    public void AdvOn()
+    {
+        // The main button is disabled while the ad button is shown so a tap cannot reach both.
+        gameObject.GetComponent<BoxCollider2D>().enabled = false;
+        Adv.GetComponent<BoxCollider2D>().enabled = true;
+        direction.GetComponent<SpriteRenderer>().color = bo;
+        unlock.GetComponent<SpriteRenderer>().color = bo;
+        ad.GetComponent<SpriteRenderer>().color = bo;
+        Adv.GetComponent<Image>().color = bo;
+        animaa.GetComponent<Animation>().Play("Ad");
+        animf.GetComponent<Animation>().Play("unlock");
+    }
+    public void AdvOff()
+    {
+        Adv.GetComponent<BoxCollider2D>().enabled = false;
+        direction.GetComponent<SpriteRenderer>().color = bn;
+        unlock.GetComponent<SpriteRenderer>().color = bn;
+        ad.GetComponent<SpriteRenderer>().color = bn;
+        Adv.GetComponent<Image>().color = bn;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        // Each skin's ownership is stored under its panel ID as a string key, e.g. panel 7 uses
+        // key "7".
+        if (PlayerPrefs.GetString(cm.selectedPanID.ToString()) == "Bought")
+        {
+            currentButton = "nothing";
+            AddCoinOff();
+            AdvOff();
+            if (PlayerScript.ShopButtonsAreActive) gameObject.GetComponent<BoxCollider2D>().enabled = true;
+            if (PlayerPrefs.GetString("currentBall") == cm.selectedPanID.ToString())
+            {
+                ck.sprite = Nothing;
+            }
+            else ck.sprite = Use;
+        }
+        else if (cm.selectedPanID < 15)
+        {
+            currentButton = "Buy";
+            if (cm.selectedPanID < 5)
+            {
+                ck.sprite = buy100;
+                cl = 100;
+            }
+            if (cm.selectedPanID > 4 && cm.selectedPanID < 9)
+            {
+                ck.sprite = buy200;
+                cl = 200;
+            }
+            if (cm.selectedPanID > 8 && cm.selectedPanID < 12)
+            {
+                ck.sprite = buy250;
+                cl = 250;
+            }
+            if (cm.selectedPanID > 11)
+            {
+                ck.sprite = buy300;
+                cl = 300;
+            }
+        }
+        else if (cm.selectedPanID > 14 && cm.selectedPanID < 20)
+        {
+            currentButton = "Adv";
+        }
+        else if (cm.selectedPanID > 19)
+        {
+            currentButton = "Prem";
+        }
+        // Visibility changes run only while the shop is open, so closing it can play exit
+        // animations without Update re-showing buttons.
+        if (PlayerScript.ShopButtonsAreActive)
+        {
+            if (currentButton == "Buy")
+            {
+                AddCoinOn();
+                AdvOff();
+                gameObject.GetComponent<BoxCollider2D>().enabled = true;
+            }
+            if (currentButton == "Adv")
+            {
+                ck.sprite = Nothing;
+                AdvOn();
+                AddCoinOff();                
+            }
+            if (currentButton == "Prem")
+            {
+                ck.sprite = contvip;
+                AdvOff();
+                gameObject.GetComponent<BoxCollider2D>().enabled = true;
+            }           
+        }
+    }
+	/// <summary>
+	/// The three checks run in order, so a coin purchase that sets "Bought" also falls into the
+	/// final block and selects the new skin at once.
+	/// </summary>
+	void OnMouseUpAsButton()
+	{
+        // The price is checked before anything is written, so coins never go below zero here.
+        if (PlayerPrefs.GetInt("Coins") >= cl && (PlayerPrefs.GetString(cm.selectedPanID.ToString()) != "Bought") && currentButton != "Prem")
+        {            
+            if (player != null)
+            {
+                player.GetComponent<AudioSource>().clip = success;
+                player.GetComponent<AudioSource>().Play();
+            }
+            coin.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            ck.sprite = Nothing;
+            scrl.GetComponent<SnapScrolling>().PosToTheBall(cm.selectedPanID);
+            player.GetComponent<SpriteRenderer>().sprite = Skins[cm.selectedPanID];
+            player.GetComponent<TrailRenderer>().material.color = colors[cm.selectedPanID];
+            PlayerPrefs.SetString("currentBall", cm.selectedPanID.ToString());
+            PlayerPrefs.SetString(cm.selectedPanID.ToString(), "Bought");
+            // The panel is found by name, so each panel object must be named after its ID.
+            cj = GameObject.Find(cm.selectedPanID.ToString());
+            PlayerPrefs.SetInt("SkinsBought", PlayerPrefs.GetInt("SkinsBought") + 1);
+            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - cl);
+            partBuying.GetComponent<ParticleSystem>().Play();
+            cj.GetComponent<Animation>().Play();
+        }
+        // Premium panels open the store purchase only when neither this panel nor the VIP pack is
+        // already owned.
+        if (currentButton == "Prem" && (PlayerPrefs.GetString(cm.selectedPanID.ToString()) != "Bought") && PlayerPrefs.GetString("VIP") != "Bought")
+        {
+            pur.GetComponent<Purchaser>().pBuyMiddleSet();
+        }
+        if (PlayerPrefs.GetString(cm.selectedPanID.ToString()) == "Bought")
+        {
+            ck.sprite = Nothing;
+            cm.PosToTheBall(cm.selectedPanID);
+            PlayerPrefs.SetString("currentBall", cm.selectedPanID.ToString());
+            player.GetComponent<SpriteRenderer>().sprite = Skins[cm.selectedPanID];
+            player.GetComponent<TrailRenderer>().material.color = colors[cm.selectedPanID];            
+        }        
+    }
+    /// <summary>
+    /// Called after an ad finishes; the skin to unlock comes from the adv component's currentID
+    /// rather than the snapped panel.
+    /// </summary>
+    public void BuyingByAdv()
+    {
+        if (player != null)
+        {
+            player.GetComponent<AudioSource>().clip = success;
+            player.GetComponent<AudioSource>().Play();
+        }
+        currentButton = "nothing";
+        Color bl = new Color(1, 1, 1, 0);
+        gameObject.GetComponent<BoxCollider2D>().enabled = true;
+        direction.GetComponent<SpriteRenderer>().color = bl;
+        unlock.GetComponent<SpriteRenderer>().color = bl;
+        ad.GetComponent<SpriteRenderer>().color = bl;
+        Adv.GetComponent<Image>().color = bl;
+        coin.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+        ck.sprite = Nothing;
+        PlayerPrefs.SetInt("SkinsBought", PlayerPrefs.GetInt("SkinsBought") + 1);
+        scrl.GetComponent<SnapScrolling>().PosToTheBall(Adv.GetComponent<adv>().currentID);
+        player.GetComponent<SpriteRenderer>().sprite = Skins[Adv.GetComponent<adv>().currentID];
+        player.GetComponent<TrailRenderer>().material.color = colors[Adv.GetComponent<adv>().currentID];
+        PlayerPrefs.SetString("currentBall", Adv.GetComponent<adv>().currentID.ToString());
+        PlayerPrefs.SetString(Adv.GetComponent<adv>().currentID.ToString(), "Bought");
+        GameObject ball = GameObject.Find(Adv.GetComponent<adv>().currentID.ToString());
+        Color bk = new Color(1, 1, 1, 1);
+        // Full opacity shows the unlocked panel's image.
+        ball.GetComponent<Image>().color = bk;
+        partBuying.GetComponent<ParticleSystem>().Play();
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Advertisements;
+
+
+/// <summary>
+/// A rewarded video that adds coins.
+/// </summary>
+public class adcoin : MonoBehaviour
+{
+    public GameObject part;
+    GameObject music;
+    private void OnMouseUpAsButton()
+    {
+        // Nothing happens without a network connection. Otherwise the music is paused before the
+        // ad is requested.
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+            music.GetComponent<AudioSource>().Pause();
+            ShowingAd();
+        }
+    }
+    void Start()
+    {
+        music = GameObject.FindGameObjectWithTag("music");
+
+    }
+
+    void ShowingAd()
+    {
+        if (Advertisement.IsReady())
+        {
+            string placementId = "rewardedVideo";
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleShowResult;
+            Advertisement.Show(placementId, options);
+
+        }
+    }
+
+    /// <summary>
+    /// Only a finished video resumes the music and pays out. Skipped or failed results grant
+    /// nothing.
+    /// </summary>
+    void HandleShowResult(ShowResult result)
+    {
+        switch (result)
+        {
+            case ShowResult.Finished:
+                {
+                    music.GetComponent<AudioSource>().Play();
+                    // GetInt returns 0 for a missing key, so the first reward stores 50. A balance
+                    // of 120 becomes 170.
+                    PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 50);
+
+                    part.GetComponent<ParticleSystem>().Play();
+                    break;
+                }
+
+            case ShowResult.Skipped:
+                {
+                    break;
+                }
+            case ShowResult.Failed:
+                {
+
+                    break;
+                }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Same corner-button hit test as hardlevels, but with no ad or VIP check, and it loads the master
+/// scene.
+/// </summary>
+public class masterlevels : MonoBehaviour
+{
+    public GameObject player;
+    public GameObject point;
+    public GameObject music;
+    public bool ButtonActive;
+
+    void Update()
+    {
+        Vector3 Mousepos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
+        Vector3 v3 = Camera.main.ScreenToWorldPoint(Mousepos);
+
+        if (Input.GetMouseButtonUp(0))
+        {
+            if (point.transform.position.y < v3.y)
+            {
+                if (point.transform.position.x > v3.x)
+                {
+                    if (ButtonActive == true)
+                    {
+                        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
+                        // This assumes the object tagged "music" carries a `music` component.
+                        music.GetComponent<music>().ChangeToHard();
+                        CurrentScore.CurrentScene = 4;
+                        SceneManager.LoadScene("SceneMaster");
+                    }
+                }
+            }
+        }
+    }
+
+    void Start()
+    {
+        ButtonActive = false;
+        music = GameObject.FindGameObjectWithTag("music");
+    }
+}
