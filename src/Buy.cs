@@ -253,12 +253,12 @@ public class Buy : MonoBehaviour
         coin.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         ck.sprite = Nothing;
         PlayerPrefs.SetInt("SkinsBought", PlayerPrefs.GetInt("SkinsBought") + 1);
-        scrl.GetComponent<SnapScrolling>().PosToTheBall(Adv.GetComponent<adv>().currentID);
-        player.GetComponent<SpriteRenderer>().sprite = Skins[Adv.GetComponent<adv>().currentID];
-        player.GetComponent<TrailRenderer>().material.color = colors[Adv.GetComponent<adv>().currentID];
-        PlayerPrefs.SetString("currentBall", Adv.GetComponent<adv>().currentID.ToString());
-        PlayerPrefs.SetString(Adv.GetComponent<adv>().currentID.ToString(), "Bought");
-        GameObject ball = GameObject.Find(Adv.GetComponent<adv>().currentID.ToString());
+        scrl.GetComponent<SnapScrolling>().PosToTheBall(Adv.GetComponent<AdPurchaseButton>().currentID);
+        player.GetComponent<SpriteRenderer>().sprite = Skins[Adv.GetComponent<AdPurchaseButton>().currentID];
+        player.GetComponent<TrailRenderer>().material.color = colors[Adv.GetComponent<AdPurchaseButton>().currentID];
+        PlayerPrefs.SetString("currentBall", Adv.GetComponent<AdPurchaseButton>().currentID.ToString());
+        PlayerPrefs.SetString(Adv.GetComponent<AdPurchaseButton>().currentID.ToString(), "Bought");
+        GameObject ball = GameObject.Find(Adv.GetComponent<AdPurchaseButton>().currentID.ToString());
         Color bk = new Color(1, 1, 1, 1);
         // Full opacity shows the unlocked panel's image.
         ball.GetComponent<Image>().color = bk;
