@@ -40,7 +40,10 @@ public static class Commands
             case "drag": Drag(Num(1)); break;
             case "move":
                 var ball = GameObject.FindGameObjectWithTag("Player");
-                if (ball != null) ball.transform.position = new Vector3(Num(1), Num(2), ball.transform.position.z);
+                if (ball == null) break;
+                // Standing in for the rope swing, the ball is put there at rest.
+                ball.transform.position = new Vector3(Num(1), Num(2), ball.transform.position.z);
+                ball.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
                 break;
             case "show": Show(string.Join(" ", words.Skip(1))); break;
             case "prefs": foreach (var l in PlayerPrefs.Lines()) Console.WriteLine(l); break;

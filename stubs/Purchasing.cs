@@ -92,9 +92,9 @@ namespace UnityEngine.Purchasing
         public ProductCollection products { get; } = new ProductCollection();
         internal Store(IStoreListener listener) { this.listener = listener; }
 
-        // Only a test calls this: the next purchase is paid for.
+        // Only a test calls these: the next purchase is paid for; the store forgets every payment.
         public static void PayForTest() => paysNext = true;
-        internal static void Reset() { paid.Clear(); paysNext = false; }
+        public static void ClearForTest() { paid.Clear(); paysNext = false; }
 
         public void InitiatePurchase(Product product)
         {
