@@ -71,6 +71,39 @@ public abstract class GameTest : IDisposable
     // A tap below the ball's Point starts a run; gameStarted comes 0.3 s later.
     protected void StartRun() => Run("tap 960 100", "wait 0.4");
 
+    // The ball held at a point for a while, standing in for the swings that would keep it up.
+    protected void Hold(float seconds, float x = 0, float y = 8)
+    {
+        for (float left = seconds; left > 0; left -= 1) Run($"move {x} {y}", "wait " + Math.Min(1, left).ToString(CultureInfo.InvariantCulture));
+    }
+
+    // The first object whose name starts so, at or right of x.
+    protected GameObject First(string prefix, float minX = float.MinValue) =>
+        Engine.Objects.Where(o => o.activeInHierarchy && o.name.StartsWith(prefix) && o.transform.position.x >= minX)
+            .OrderBy(o => o.transform.position.x).FirstOrDefault();
+
+    protected string MoveTo(Vector3 p, float dx = 0, float dy = 0) =>
+        Run(string.Format(CultureInfo.InvariantCulture, "move {0} {1}", p.x + dx, p.y + dy));
+
+    // Falling below y = -10 ends the run at once.
+    protected void Die() => Run("move 0 -11", "wait 0.1");
+
+    // The store pays for the next purchase, and the premium panel's buy button buys the VIP pack.
+    protected void BuyVip()
+    {
+        UnityEngine.Purchasing.Store.PayForTest();
+        Run("tap premium", "tap Buying4.99");
+    }
+
+    // The hard button shows 2 s after a run starts; a tap on it plays an ad and loads SceneHard.
+    protected void GoToHard()
+    {
+        StartRun();
+        Hold(1.8f);
+        Run("tap 100 1040", "wait 0.1");
+        Assert.Equal("SceneHard", Scene);
+    }
+
     public void Dispose()
     {
         Console.SetOut(console);
