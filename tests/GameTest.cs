@@ -22,11 +22,6 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        var fields = typeof(PlayerScript).Assembly.GetTypes()
-            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(f => !f.IsLiteral && !f.IsInitOnly);
-        if (launchStatics == null) launchStatics = fields.ToDictionary(f => f, f => f.GetValue(null));
-        foreach (var pair in launchStatics) pair.Key.SetValue(null, pair.Value);
         PlayerPrefs.FilePath = prefs;
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
@@ -34,8 +29,16 @@ public abstract class GameTest : IDisposable
         Start();
     }
 
-    // A fresh start of the game; PlayerPrefs are kept.
-    protected string Start() => Do(() => Commands.Start());
+    // A fresh launch of the game: the scripts' statics as at launch; PlayerPrefs and the store's records are kept.
+    protected string Start()
+    {
+        var fields = typeof(PlayerScript).Assembly.GetTypes()
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly);
+        if (launchStatics == null) launchStatics = fields.ToDictionary(f => f, f => f.GetValue(null));
+        foreach (var pair in launchStatics) pair.Key.SetValue(null, pair.Value);
+        return Do(() => Commands.Start());
+    }
 
     // Runs commands and gives back what they printed; a script's error fails the test.
     protected string Run(params string[] commands)
