@@ -82,7 +82,6 @@ namespace UnityEngine
         }
 
         public static void Save() => File.WriteAllLines(path, Values.Select(p => p.Key + "\t" + p.Value));
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && v.StartsWith("int\t") ? int.Parse(v.Substring(4)) : defaultValue;

@@ -39,18 +39,22 @@ public class ShopTests : GameTest
     }
 
     [Theory]
-    [InlineData(4, "price100")]
-    [InlineData(5, "price200")]
-    [InlineData(9, "price250")]
-    [InlineData(14, "price300")]
-    [InlineData(15, "nothing")]
-    [InlineData(20, "vip")]
-    public void BuyButtonShowsWhatTheSnappedPanelCosts(int panel, string sprite)
+    [InlineData(4, "price100", 100)]
+    [InlineData(5, "price200", 200)]
+    [InlineData(9, "price250", 250)]
+    [InlineData(14, "price300", 300)]
+    [InlineData(15, "nothing", 0)]
+    [InlineData(20, "vip", 0)]
+    public void BuyButtonShowsWhatTheSnappedPanelCosts(int panel, string sprite, int price)
     {
         OpenShopAt(panel);
         Assert.Contains("sprite=" + sprite, Show("buy"));
         Assert.Contains("BoxCollider2D enabled=" + (panel >= 15 && panel < 20 ? "False" : "True"), Show("buy"));
         Assert.Contains("BoxCollider2D enabled=" + (panel >= 15 && panel < 20 ? "True" : "False"), Show("Adv"));
+        if (price == 0) return;
+        for (int i = 0; i < 6; i++) Run("tap AddCoin");
+        Run("tap buy");
+        Assert.Equal((300 - price).ToString(), Pref("Coins"));
     }
 
     [Fact]

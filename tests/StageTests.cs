@@ -145,6 +145,8 @@ public class StageTests : GameTest
         Assert.Equal(-40, Position("mainback0").x);
         Run("move 35 30", "wait 0.1");
         Assert.Equal(80, Position("mainback0").x);
+        Run("move 75 30", "wait 0.1");
+        Assert.Equal(120, Position("mainback1").x);
 
         GoToHard();
         Run("wait 0.5");
