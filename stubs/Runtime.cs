@@ -9,7 +9,7 @@ namespace UnityEngine
     public static class Time
     {
         internal static double now;
-        public static float time { get => (float)now; internal set => now = value; }
+        public static float time => (float)now;
         public static double timeAsDouble => now;
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
