@@ -8,19 +8,18 @@ namespace UnityEngine
     public class AudioClip : Object { public AudioClip(string name) { this.name = name; } }
     public class Material : Object { public Color color = Color.white; }
 
-    // Plays a named clip; it is playing until clipLength seconds have passed.
+    // Plays a named clip; every clip lasts ClipLength seconds.
     public class Animation : Behaviour
     {
-        public string defaultClip = "default";
-        public float clipLength = 1f;
+        const float ClipLength = 1f;
         public string lastClip;
         double playingUntil = -1;
         public bool isPlaying => Time.timeAsDouble < playingUntil;
-        public bool Play() => Play(defaultClip);
+        public bool Play() => Play("default");
         public bool Play(string animation)
         {
             lastClip = animation;
-            playingUntil = Time.timeAsDouble + clipLength;
+            playingUntil = Time.timeAsDouble + ClipLength;
             return true;
         }
         public void Stop() => playingUntil = -1;
@@ -55,7 +54,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material own;
         public Material material { get => own ?? (own = new Material()); set => own = value; }
     }

@@ -12,9 +12,9 @@ namespace UnityEngine
         public static float time => (float)now;
         public static double timeAsDouble => now;
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime => 0.02f;
         public static float timeScale { get; set; } = 1f;
-        internal static void Reset() { now = 0; deltaTime = 0; fixedDeltaTime = 0.02f; timeScale = 1f; }
+        internal static void Reset() { now = 0; deltaTime = 0; timeScale = 1f; }
     }
 
     public static class Input
@@ -31,8 +31,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
     }
 
     public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
