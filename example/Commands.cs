@@ -28,6 +28,8 @@ public static class Commands
         var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         float Num(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+        // Exactly n words after the command, each a number.
+        bool Nums(int n) => words.Length == n + 1 && words.Skip(1).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
         switch (words[0])
         {
             case "tap" when words.Length == 3: Tap(new Vector3(Num(1), Num(2), 0)); break;
@@ -36,9 +38,9 @@ public static class Commands
                 if (target == null) Console.WriteLine("no active object " + words[1]);
                 else Tap(Camera.main.WorldToScreenPoint(target.transform.position));
                 break;
-            case "wait": for (int i = 0, n = (int)Math.Round(Num(1) / Engine.FrameTime); i < n; i++) Frame(); break;
-            case "drag": Drag(Num(1)); break;
-            case "move":
+            case "wait" when Nums(1): for (int i = 0, n = (int)Math.Round(Num(1) / Engine.FrameTime); i < n; i++) Frame(); break;
+            case "drag" when Nums(1): Drag(Num(1)); break;
+            case "move" when Nums(2):
                 var ball = GameObject.FindGameObjectWithTag("Player");
                 if (ball == null) break;
                 // Standing in for the rope swing, the ball is put there at rest.
@@ -94,7 +96,7 @@ public static class Commands
     {
         var go = Engine.Objects.FirstOrDefault(o => o.name == name);
         if (go == null) { Console.WriteLine("no object " + name); return; }
-        Console.WriteLine($"{go.name} active={go.activeInHierarchy} pos={go.transform.position} tag={go.tag}");
+        Console.WriteLine($"{go.name} active={go.activeInHierarchy} pos={go.transform.position} rot={go.transform.rotation.z} tag={go.tag}");
         foreach (var c in go.GetComponents<Component>())
         {
             string state = c switch
