@@ -32,7 +32,7 @@ public static class Commands
         bool Nums(int n) => words.Length == n + 1 && words.Skip(1).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
         switch (words[0])
         {
-            case "tap" when words.Length == 3: Tap(new Vector3(Num(1), Num(2), 0)); break;
+            case "tap" when Nums(2): Tap(new Vector3(Num(1), Num(2), 0)); break;
             case "tap" when words.Length == 2:
                 var target = GameObject.Find(words[1]);
                 if (target == null) Console.WriteLine("no active object " + words[1]);
