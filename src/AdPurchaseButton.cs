@@ -22,7 +22,6 @@ public class AdPurchaseButton : MonoBehaviour
             // The selection is recorded at tap time, before the ad starts, because the scroll can
             // still move while the ad runs.
             currentID = snap.GetComponent<SnapScrolling>().selectedPanID;
-            music.GetComponent<AudioSource>().Pause();
             ShowingAd();
         }
     }
@@ -35,6 +34,7 @@ public class AdPurchaseButton : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
+            music.GetComponent<AudioSource>().Pause();
             string placementId = "rewardedVideo";
             ShowOptions options = new ShowOptions();
             options.resultCallback = HandleShowResult;
@@ -43,8 +43,8 @@ public class AdPurchaseButton : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only a finished video resumes the music and calls BuyingByAdv. Skipped or failed results
-    /// leave the item locked.
+    /// Every result resumes the music. Only a finished video calls BuyingByAdv; skipped or failed
+    /// results leave the item locked.
     /// </summary>
     void HandleShowResult(ShowResult result)
     {
@@ -61,11 +61,12 @@ public class AdPurchaseButton : MonoBehaviour
 
             case ShowResult.Skipped:
                 {
+                    music.GetComponent<AudioSource>().Play();
                     break;
                 }
             case ShowResult.Failed:
                 {
-
+                    music.GetComponent<AudioSource>().Play();
                     break;
                 }
         }

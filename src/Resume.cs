@@ -80,7 +80,6 @@ public class Resume : MonoBehaviour
         }
         else if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            music.GetComponent<AudioSource>().Pause();
             ShowRewardedVideo();
         }
     }
@@ -91,18 +90,21 @@ public class Resume : MonoBehaviour
 
         if (Advertisement.IsReady())
         {
+            music.GetComponent<AudioSource>().Pause();
             string my3String = "rewardedVideo";
             Advertisement.Show(my3String, new ShowOptions()
             {
                 resultCallback = result =>
                 {
-                    // Only a finished ad revives; failed or skipped leaves the music paused and
+                    // Only a finished ad revives; failed or skipped resumes the music and leaves
                     // the death screen up.
                     switch (result)
                     {
                         case ShowResult.Failed:
+                            music.GetComponent<AudioSource>().Play();
                             break;
                         case ShowResult.Skipped:
+                            music.GetComponent<AudioSource>().Play();
                             break;
                         case ShowResult.Finished:
                             music.GetComponent<AudioSource>().Play();

@@ -104,6 +104,7 @@ public class RopeScript : MonoBehaviour
             if (rope.GetComponent<Collider2D>() != null)
                 rope.GetComponent<Collider2D>().enabled = false;
         }
+        previousElement = rope.transform;
         ActiveNode = rope;
         active.Add(ActiveNode);
         positions++;

@@ -120,7 +120,7 @@ public class SnapScrolling : MonoBehaviour
  
             if (i > 0)
             {
-                instPans[i].transform.localPosition = new Vector3(instPans[i - 1].transform.localPosition.x + 10 + panPrefabBall.GetComponent<RectTransform>().sizeDelta.x + panOffset, instPans[i].transform.localPosition.y, instPans[i].transform.localPosition.z - 1);
+                instPans[i].transform.localPosition = new Vector3(instPans[i - 1].transform.localPosition.x + 10 + panPrefabBall.GetComponent<RectTransform>().sizeDelta.x + panOffset, instPans[i].transform.localPosition.y, instPans[i - 1].transform.localPosition.z - 1);
                 // The sprite and name go on the previous panel once the current one exists, so the
                 // last panel never gets them inside the loop. That is why index 24 is set after
                 // it.

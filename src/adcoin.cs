@@ -12,11 +12,10 @@ public class adcoin : MonoBehaviour
     GameObject music;
     private void OnMouseUpAsButton()
     {
-        // Nothing happens without a network connection. Otherwise the music is paused before the
-        // ad is requested.
+        // Nothing happens without a network connection. Otherwise the music is paused while a
+        // ready ad plays.
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            music.GetComponent<AudioSource>().Pause();
             ShowingAd();
         }
     }
@@ -30,6 +29,7 @@ public class adcoin : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
+            music.GetComponent<AudioSource>().Pause();
             string placementId = "rewardedVideo";
             ShowOptions options = new ShowOptions();
             options.resultCallback = HandleShowResult;
@@ -39,8 +39,8 @@ public class adcoin : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a finished video resumes the music and pays out. Skipped or failed results grant
-    /// nothing.
+    /// Every result resumes the music. Only a finished video pays out; skipped or failed results
+    /// grant nothing.
     /// </summary>
     void HandleShowResult(ShowResult result)
     {
@@ -59,11 +59,12 @@ public class adcoin : MonoBehaviour
 
             case ShowResult.Skipped:
                 {
+                    music.GetComponent<AudioSource>().Play();
                     break;
                 }
             case ShowResult.Failed:
                 {
-
+                    music.GetComponent<AudioSource>().Play();
                     break;
                 }
         }

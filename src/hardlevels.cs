@@ -34,10 +34,6 @@ public class hardlevels : MonoBehaviour
                         {
                             if (PlayerPrefs.GetString("VIP") != "Bought")
                             {
-                                // Freezes the player and pauses music while the ad plays.
-                                // HandleShowResult undoes this or loads the scene.
-                                player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
-                                music.GetComponent<AudioSource>().Pause();
                                 ShowRewardedAdd();
                             }
                         }
@@ -73,10 +69,12 @@ public class hardlevels : MonoBehaviour
     }
     private void ShowRewardedAdd()
     {
-        // If no ad is ready, the player stays frozen and the music stays paused, since no callback
-        // is made.
+        // Freezes the player and pauses music while a ready ad plays. HandleShowResult undoes this
+        // or loads the scene.
         if (Advertisement.IsReady())
         {
+            player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
+            music.GetComponent<AudioSource>().Pause();
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show("rewardedVideo", options);
         }
@@ -91,12 +89,14 @@ public class hardlevels : MonoBehaviour
                 CurrentScore.CurrentScene = 3;
                 SceneManager.LoadScene("SceneHard");
                 break;
-            // Skipping or failing unfreezes the player, but the music stays paused.
+            // Skipping or failing unfreezes the player and resumes the music.
             case ShowResult.Skipped:
                 player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
+                music.GetComponent<AudioSource>().Play();
                 break;
             case ShowResult.Failed:
                 player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
+                music.GetComponent<AudioSource>().Play();
                 break;
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity Ads: a rewarded ad that answers at once. It answers Finished unless a test
-// sets another answer; no ad is really shown.
+// Stand-in for Unity Ads: a rewarded ad that answers at once. It is ready and answers Finished
+// unless a test sets otherwise; no ad is really shown.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,7 +14,8 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static ShowResult NextResult = ShowResult.Finished;
-        public static bool IsReady() => true;
+        public static bool Ready = true;
+        public static bool IsReady() => Ready;
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("[ad] " + placementId + ": " + NextResult);

@@ -195,7 +195,7 @@ public class MainSceneTests : GameTest
         Advertisement.NextResult = ShowResult.Skipped;
         Assert.Contains("[ad] rewardedVideo: Skipped", Run("tap revive"));
         Assert.Contains("active=False", Show("Player"));
-        Assert.Contains("playing=False", Show("music"));
+        Assert.Contains("playing=True", Show("music"));
     }
 
     [Fact]

@@ -109,6 +109,10 @@ public class ShopTests : GameTest
         Advertisement.NextResult = ShowResult.Skipped;
         Run("tap Adv");
         Assert.Null(Pref("16"));
+        Assert.Contains("playing=True", Show("music"));
+        Advertisement.Ready = false;
+        Assert.DoesNotContain("[ad]", Run("tap Adv"));
+        Assert.Contains("playing=True", Show("music"));
         Application.internetReachability = NetworkReachability.NotReachable;
         Assert.DoesNotContain("[ad]", Run("tap Adv"));
     }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class StageTests : GameTest
@@ -71,6 +72,11 @@ public class StageTests : GameTest
         Assert.Equal("Scene", Scene);
         Hold(1.6f);
         Assert.Contains("RGBA(1, 1, 1, 1)", Show("hardlevels"));
+        Advertisement.Ready = false;
+        Assert.DoesNotContain("[ad]", Run("tap 100 1040"));
+        Assert.Contains("constraints=None", Show("Player"));
+        Assert.Contains("playing=True", Show("music"));
+        Advertisement.Ready = true;
         string output = Run("tap 100 1040", "wait 0.1");
         Assert.Contains("[ad] rewardedVideo: Finished", output);
         Assert.Equal("SceneHard", Scene);
