@@ -20,7 +20,7 @@ public class Buy : MonoBehaviour
     public GameObject shop;
     public GameObject partBuying;
     public GameObject coin;
-    private GameObject cj;
+    private GameObject panel;
     public AudioClip success;
     public GameObject player;
     private GameObject[] balls;
@@ -29,9 +29,9 @@ public class Buy : MonoBehaviour
     public Sprite[] Skins;
     public Color[] colors;
     public GameObject anim;
-    private Image ck;
-    private int cl;
-    private SnapScrolling cm;
+    private Image buttonImage;
+    private int price;
+    private SnapScrolling snapScrolling;
     public GameObject AddCoin;
     public GameObject adv;
     public GameObject anima;
@@ -42,10 +42,10 @@ public class Buy : MonoBehaviour
     public GameObject animaa;
     public GameObject animf;
     /// <summary>
-    /// Alpha 0 hides an element while keeping it in the scene; bo restores full opacity.
+    /// Alpha 0 hides an element while keeping it in the scene; shown restores full opacity.
     /// </summary>
-    Color bn = new Color (1f, 1f, 1f, 0f);
-    Color bo = new Color (1f, 1f, 1f, 1f);
+    Color hidden = new Color (1f, 1f, 1f, 0f);
+    Color shown = new Color (1f, 1f, 1f, 1f);
 
     // Start is called before the first frame update
     void Start()
@@ -61,8 +61,8 @@ public class Buy : MonoBehaviour
             PlayerPrefs.SetInt("Catches", 0);
             PlayerPrefs.SetInt("Golds", 0); 
         }
-        cm = scrl.GetComponent<SnapScrolling>();
-        ck = GetComponent<Image>();
+        snapScrolling = scrl.GetComponent<SnapScrolling>();
+        buttonImage = GetComponent<Image>();
         if (player == null)
         {
             player = GameObject.FindGameObjectWithTag("Player");
@@ -81,87 +81,87 @@ public class Buy : MonoBehaviour
     }
     public void AddCoinOn()
     {       
-        AddCoin.GetComponent<Image>().color = bo;
+        AddCoin.GetComponent<Image>().color = shown;
         AddCoin.GetComponent<BoxCollider2D>().enabled = true;
-        adv.GetComponent<SpriteRenderer>().color = bo;
-        coin.GetComponent<SpriteRenderer>().color = bo;
+        adv.GetComponent<SpriteRenderer>().color = shown;
+        coin.GetComponent<SpriteRenderer>().color = shown;
         anim.GetComponent<Animation>().Play("coin");
         anima.GetComponent<Animation>().Play("Ad");
     }
     public void AddCoinOff()
     {
         
-        AddCoin.GetComponent<Image>().color = bn;
+        AddCoin.GetComponent<Image>().color = hidden;
         AddCoin.GetComponent<BoxCollider2D>().enabled = false;
-        adv.GetComponent<SpriteRenderer>().color = bn;
-        coin.GetComponent<SpriteRenderer>().color = bn;
+        adv.GetComponent<SpriteRenderer>().color = hidden;
+        coin.GetComponent<SpriteRenderer>().color = hidden;
     }
     public void AdvOn()
     {
         // The main button is disabled while the ad button is shown so a tap cannot reach both.
         gameObject.GetComponent<BoxCollider2D>().enabled = false;
         Adv.GetComponent<BoxCollider2D>().enabled = true;
-        direction.GetComponent<SpriteRenderer>().color = bo;
-        unlock.GetComponent<SpriteRenderer>().color = bo;
-        ad.GetComponent<SpriteRenderer>().color = bo;
-        Adv.GetComponent<Image>().color = bo;
+        direction.GetComponent<SpriteRenderer>().color = shown;
+        unlock.GetComponent<SpriteRenderer>().color = shown;
+        ad.GetComponent<SpriteRenderer>().color = shown;
+        Adv.GetComponent<Image>().color = shown;
         animaa.GetComponent<Animation>().Play("Ad");
         animf.GetComponent<Animation>().Play("unlock");
     }
     public void AdvOff()
     {
         Adv.GetComponent<BoxCollider2D>().enabled = false;
-        direction.GetComponent<SpriteRenderer>().color = bn;
-        unlock.GetComponent<SpriteRenderer>().color = bn;
-        ad.GetComponent<SpriteRenderer>().color = bn;
-        Adv.GetComponent<Image>().color = bn;
+        direction.GetComponent<SpriteRenderer>().color = hidden;
+        unlock.GetComponent<SpriteRenderer>().color = hidden;
+        ad.GetComponent<SpriteRenderer>().color = hidden;
+        Adv.GetComponent<Image>().color = hidden;
     }
     // Update is called once per frame
     void Update()
     {
         // Each skin's ownership is stored under its panel ID as a string key, e.g. panel 7 uses
         // key "7".
-        if (PlayerPrefs.GetString(cm.selectedPanID.ToString()) == "Bought")
+        if (PlayerPrefs.GetString(snapScrolling.selectedPanID.ToString()) == "Bought")
         {
             currentButton = "nothing";
             AddCoinOff();
             AdvOff();
             if (PlayerScript.ShopButtonsAreActive) gameObject.GetComponent<BoxCollider2D>().enabled = true;
-            if (PlayerPrefs.GetString("currentBall") == cm.selectedPanID.ToString())
+            if (PlayerPrefs.GetString("currentBall") == snapScrolling.selectedPanID.ToString())
             {
-                ck.sprite = Nothing;
+                buttonImage.sprite = Nothing;
             }
-            else ck.sprite = Use;
+            else buttonImage.sprite = Use;
         }
-        else if (cm.selectedPanID < 15)
+        else if (snapScrolling.selectedPanID < 15)
         {
             currentButton = "Buy";
-            if (cm.selectedPanID < 5)
+            if (snapScrolling.selectedPanID < 5)
             {
-                ck.sprite = buy100;
-                cl = 100;
+                buttonImage.sprite = buy100;
+                price = 100;
             }
-            if (cm.selectedPanID > 4 && cm.selectedPanID < 9)
+            if (snapScrolling.selectedPanID > 4 && snapScrolling.selectedPanID < 9)
             {
-                ck.sprite = buy200;
-                cl = 200;
+                buttonImage.sprite = buy200;
+                price = 200;
             }
-            if (cm.selectedPanID > 8 && cm.selectedPanID < 12)
+            if (snapScrolling.selectedPanID > 8 && snapScrolling.selectedPanID < 12)
             {
-                ck.sprite = buy250;
-                cl = 250;
+                buttonImage.sprite = buy250;
+                price = 250;
             }
-            if (cm.selectedPanID > 11)
+            if (snapScrolling.selectedPanID > 11)
             {
-                ck.sprite = buy300;
-                cl = 300;
+                buttonImage.sprite = buy300;
+                price = 300;
             }
         }
-        else if (cm.selectedPanID > 14 && cm.selectedPanID < 20)
+        else if (snapScrolling.selectedPanID > 14 && snapScrolling.selectedPanID < 20)
         {
             currentButton = "Adv";
         }
-        else if (cm.selectedPanID > 19)
+        else if (snapScrolling.selectedPanID > 19)
         {
             currentButton = "Prem";
         }
@@ -177,13 +177,13 @@ public class Buy : MonoBehaviour
             }
             if (currentButton == "Adv")
             {
-                ck.sprite = Nothing;
+                buttonImage.sprite = Nothing;
                 AdvOn();
                 AddCoinOff();                
             }
             if (currentButton == "Prem")
             {
-                ck.sprite = contvip;
+                buttonImage.sprite = contvip;
                 AdvOff();
                 gameObject.GetComponent<BoxCollider2D>().enabled = true;
             }           
@@ -196,40 +196,40 @@ public class Buy : MonoBehaviour
 	void OnMouseUpAsButton()
 	{
         // The price is checked before anything is written, so coins never go below zero here.
-        if (PlayerPrefs.GetInt("Coins") >= cl && (PlayerPrefs.GetString(cm.selectedPanID.ToString()) != "Bought") && currentButton != "Prem")
+        if (PlayerPrefs.GetInt("Coins") >= price && (PlayerPrefs.GetString(snapScrolling.selectedPanID.ToString()) != "Bought") && currentButton != "Prem")
         {            
             if (player != null)
             {
                 player.GetComponent<AudioSource>().clip = success;
                 player.GetComponent<AudioSource>().Play();
             }
-            coin.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
-            ck.sprite = Nothing;
-            scrl.GetComponent<SnapScrolling>().PosToTheBall(cm.selectedPanID);
-            player.GetComponent<SpriteRenderer>().sprite = Skins[cm.selectedPanID];
-            player.GetComponent<TrailRenderer>().material.color = colors[cm.selectedPanID];
-            PlayerPrefs.SetString("currentBall", cm.selectedPanID.ToString());
-            PlayerPrefs.SetString(cm.selectedPanID.ToString(), "Bought");
+            coin.GetComponent<SpriteRenderer>().color = hidden;
+            buttonImage.sprite = Nothing;
+            scrl.GetComponent<SnapScrolling>().PosToTheBall(snapScrolling.selectedPanID);
+            player.GetComponent<SpriteRenderer>().sprite = Skins[snapScrolling.selectedPanID];
+            player.GetComponent<TrailRenderer>().material.color = colors[snapScrolling.selectedPanID];
+            PlayerPrefs.SetString("currentBall", snapScrolling.selectedPanID.ToString());
+            PlayerPrefs.SetString(snapScrolling.selectedPanID.ToString(), "Bought");
             // The panel is found by name, so each panel object must be named after its ID.
-            cj = GameObject.Find(cm.selectedPanID.ToString());
+            panel = GameObject.Find(snapScrolling.selectedPanID.ToString());
             PlayerPrefs.SetInt("SkinsBought", PlayerPrefs.GetInt("SkinsBought") + 1);
-            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - cl);
+            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") - price);
             partBuying.GetComponent<ParticleSystem>().Play();
-            cj.GetComponent<Animation>().Play();
+            panel.GetComponent<Animation>().Play();
         }
         // Premium panels open the store purchase only when neither this panel nor the VIP pack is
         // already owned.
-        if (currentButton == "Prem" && (PlayerPrefs.GetString(cm.selectedPanID.ToString()) != "Bought") && PlayerPrefs.GetString("VIP") != "Bought")
+        if (currentButton == "Prem" && (PlayerPrefs.GetString(snapScrolling.selectedPanID.ToString()) != "Bought") && PlayerPrefs.GetString("VIP") != "Bought")
         {
             pur.GetComponent<Purchaser>().pBuyMiddleSet();
         }
-        if (PlayerPrefs.GetString(cm.selectedPanID.ToString()) == "Bought")
+        if (PlayerPrefs.GetString(snapScrolling.selectedPanID.ToString()) == "Bought")
         {
-            ck.sprite = Nothing;
-            cm.PosToTheBall(cm.selectedPanID);
-            PlayerPrefs.SetString("currentBall", cm.selectedPanID.ToString());
-            player.GetComponent<SpriteRenderer>().sprite = Skins[cm.selectedPanID];
-            player.GetComponent<TrailRenderer>().material.color = colors[cm.selectedPanID];            
+            buttonImage.sprite = Nothing;
+            snapScrolling.PosToTheBall(snapScrolling.selectedPanID);
+            PlayerPrefs.SetString("currentBall", snapScrolling.selectedPanID.ToString());
+            player.GetComponent<SpriteRenderer>().sprite = Skins[snapScrolling.selectedPanID];
+            player.GetComponent<TrailRenderer>().material.color = colors[snapScrolling.selectedPanID];            
         }        
     }
     /// <summary>
@@ -244,14 +244,13 @@ public class Buy : MonoBehaviour
             player.GetComponent<AudioSource>().Play();
         }
         currentButton = "nothing";
-        Color bl = new Color(1, 1, 1, 0);
         gameObject.GetComponent<BoxCollider2D>().enabled = true;
-        direction.GetComponent<SpriteRenderer>().color = bl;
-        unlock.GetComponent<SpriteRenderer>().color = bl;
-        ad.GetComponent<SpriteRenderer>().color = bl;
-        Adv.GetComponent<Image>().color = bl;
-        coin.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
-        ck.sprite = Nothing;
+        direction.GetComponent<SpriteRenderer>().color = hidden;
+        unlock.GetComponent<SpriteRenderer>().color = hidden;
+        ad.GetComponent<SpriteRenderer>().color = hidden;
+        Adv.GetComponent<Image>().color = hidden;
+        coin.GetComponent<SpriteRenderer>().color = hidden;
+        buttonImage.sprite = Nothing;
         PlayerPrefs.SetInt("SkinsBought", PlayerPrefs.GetInt("SkinsBought") + 1);
         scrl.GetComponent<SnapScrolling>().PosToTheBall(Adv.GetComponent<AdPurchaseButton>().currentID);
         player.GetComponent<SpriteRenderer>().sprite = Skins[Adv.GetComponent<AdPurchaseButton>().currentID];
@@ -259,9 +258,8 @@ public class Buy : MonoBehaviour
         PlayerPrefs.SetString("currentBall", Adv.GetComponent<AdPurchaseButton>().currentID.ToString());
         PlayerPrefs.SetString(Adv.GetComponent<AdPurchaseButton>().currentID.ToString(), "Bought");
         GameObject ball = GameObject.Find(Adv.GetComponent<AdPurchaseButton>().currentID.ToString());
-        Color bk = new Color(1, 1, 1, 1);
         // Full opacity shows the unlocked panel's image.
-        ball.GetComponent<Image>().color = bk;
+        ball.GetComponent<Image>().color = shown;
         partBuying.GetComponent<ParticleSystem>().Play();
     }
 }
