@@ -5,23 +5,23 @@ public class Audio : MonoBehaviour
 {
     public Sprite VolumeOn;
     public Sprite VolumeOff;
-    GameObject v;
+    GameObject player;
     /// <summary>
     /// Applies the saved "off" state at load. Any other value, including none saved, leaves sound
     /// on.
     /// </summary>
     private void Awake()
     {
-        if (v == null)
+        if (player == null)
         {
-            v = GameObject.FindGameObjectWithTag("Player");
+            player = GameObject.FindGameObjectWithTag("Player");
         }
         if (PlayerPrefs.GetString("Audio") == "off")
         {
             gameObject.GetComponent<Image>().sprite = VolumeOff;
             // Muting turns off the player's AudioSource, so a Player-tagged object with one must
             // exist.
-            v.GetComponent<AudioSource>().enabled = false;
+            player.GetComponent<AudioSource>().enabled = false;
         }
     }
     private void OnMouseUpAsButton()
@@ -30,13 +30,13 @@ public class Audio : MonoBehaviour
         {
             GetComponent<Image>().sprite = VolumeOn;
             PlayerPrefs.SetString("Audio", "on");
-            v.GetComponent<AudioSource>().enabled = true;
+            player.GetComponent<AudioSource>().enabled = true;
         }
         else
         {
             GetComponent<Image>().sprite = VolumeOff;
             PlayerPrefs.SetString("Audio", "off");
-            v.GetComponent<AudioSource>().enabled = false;
+            player.GetComponent<AudioSource>().enabled = false;
 
         }
     }

@@ -15,7 +15,7 @@ public class Restart : MonoBehaviour
     public GameObject BLUR;
     public GameObject Revive;
     public GameObject scoreIMG;
-    private GameObject v;
+    private GameObject player;
     public GameObject circ;
     public GameObject music;
     public static bool DeadByHazard;
@@ -29,7 +29,7 @@ public class Restart : MonoBehaviour
     /// Counts restarts across scene reloads because it is static. Every third restart with a score
     /// of at least 20 may show an ad.
     /// </summary>
-    private static int eb;
+    private static int restartCount;
 
     private void Awake()
     {
@@ -40,9 +40,9 @@ public class Restart : MonoBehaviour
         DeadByHazard = false;
         died = false;
         music = GameObject.FindGameObjectWithTag("music");
-        if (v == null)
+        if (player == null)
         {
-            v = GameObject.FindGameObjectWithTag("Player");
+            player = GameObject.FindGameObjectWithTag("Player");
         }
     }
     IEnumerator Wait()
@@ -52,9 +52,10 @@ public class Restart : MonoBehaviour
     }
     private void OnMouseUpAsButton()
     {
-        // Gets here only once eb has reached 3, so with 0, 1 and 2 the counter just increments.
-        // VIP players still reload here but eb is not reset, so they never count up again.
-        if (eb >= 3 && CurrentScore.localScore >= 20)
+        // Gets here only once restartCount has reached 3, so with 0, 1 and 2 the counter just
+        // increments. VIP players still reload here but restartCount is not reset, so they never
+        // count up again.
+        if (restartCount >= 3 && CurrentScore.localScore >= 20)
         {
             if (PlayerPrefs.GetString("VIP") == "Bought")
             {
@@ -62,13 +63,13 @@ public class Restart : MonoBehaviour
             }
             else
             {
-                eb = 0;
+                restartCount = 0;
                 ShowRewardedVideo();
             }
         }
         else
         {
-            eb++;
+            restartCount++;
             backToStart();
         }
     }
@@ -77,12 +78,11 @@ public class Restart : MonoBehaviour
 
 
 
-        // If no ad is ready nothing happens, and the player must tap again; eb is already 0, so
-        // that tap reloads the scene.
+        // If no ad is ready nothing happens, and the player must tap again; restartCount is already
+        // 0, so that tap reloads the scene.
         if (Advertisement.IsReady())
         {
-            string my3String = "video";
-            Advertisement.Show(my3String, new ShowOptions()
+            Advertisement.Show("video", new ShowOptions()
             {
                 resultCallback = result =>
                 {
@@ -170,7 +170,7 @@ public class Restart : MonoBehaviour
                 Revive.GetComponent<Animation>().Play("Revive");
             BLUR.GetComponent<Animation>().Play("blurDF");
             // Lifts the player to y = 12 and keeps x and z.
-            v.transform.position = new Vector3(v.transform.position.x, 12f, v.transform.position.z);
+            player.transform.position = new Vector3(player.transform.position.x, 12f, player.transform.position.z);
             AnimPlayed = true;
         }
 

@@ -19,7 +19,7 @@ public class Resume : MonoBehaviour
     public GameObject circ;
     public GameObject portal;
     public GameObject music;
-    GameObject bac;
+    GameObject nearestZone;
     Vector3 v;
     public static bool usedrevive;
 
@@ -30,7 +30,7 @@ public class Resume : MonoBehaviour
         usedrevive = false;
         Zones = GameObject.FindGameObjectsWithTag("Finish");
     }
-    void doStuff()
+    void MoveToNearestZone()
     {
         Restart.died = false;
         Zones = GameObject.FindGameObjectsWithTag("Finish");
@@ -38,14 +38,15 @@ public class Resume : MonoBehaviour
         Vector3 pos = player.transform.position;
 
         // Compares squared distances, so no square root is taken; the order matches real distance.
-        // With no Finish objects, bac stays null or stale and line 216 fails.
+        // With no Finish objects, nearestZone stays null or stale and placing the player
+        // above it fails.
         foreach (GameObject z in Zones)
         {
             Vector3 diff = z.transform.position - pos;
             float currentDist = diff.sqrMagnitude;
             if (currentDist < dist)
             {
-                bac = z;
+                nearestZone = z;
                 dist = currentDist;
             }
         }
@@ -60,11 +61,11 @@ public class Resume : MonoBehaviour
             player.GetComponent<TrailRenderer>().time = 0.5f;
             player.GetComponent<TrailRenderer>().emitting = true;
 
-        bac.GetComponent<DeadLine>().firstcircle = true;
+        nearestZone.GetComponent<DeadLine>().firstcircle = true;
             // Switching to Kinematic and back around the teleport keeps physics from acting during
             // the move. Random x lands 1 to 2 units left of the zone, 5 units above it.
             player.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-            player.transform.position = new Vector3(UnityEngine.Random.Range(bac.transform.position.x - 2f, bac.transform.position.x - 1f), bac.transform.position.y + 5f, -1.3f);
+            player.transform.position = new Vector3(UnityEngine.Random.Range(nearestZone.transform.position.x - 2f, nearestZone.transform.position.x - 1f), nearestZone.transform.position.y + 5f, -1.3f);
             player.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             CurrentScore.combotimes = 1;
         
@@ -91,8 +92,7 @@ public class Resume : MonoBehaviour
         if (Advertisement.IsReady())
         {
             music.GetComponent<AudioSource>().Pause();
-            string my3String = "rewardedVideo";
-            Advertisement.Show(my3String, new ShowOptions()
+            Advertisement.Show("rewardedVideo", new ShowOptions()
             {
                 resultCallback = result =>
                 {
@@ -132,7 +132,7 @@ public class Resume : MonoBehaviour
         if (portal != null)
             portal.GetComponent<Animation>().Play();
 
-        doStuff();
+        MoveToNearestZone();
 
         ScoreT.GetComponent<Animation>().Play("ScoreDis");
         ScoreTIMG.GetComponent<Animation>().Play("checkDisAppearing");
