@@ -10,7 +10,7 @@ public  class PlayerScript : MonoBehaviour {
 	public GameObject Point;
 	public static string currentPage = "balls";
 
-	private Rigidbody2D StartForce;
+	private Rigidbody2D rb;
 
 
 	public GameObject txt1;
@@ -51,10 +51,10 @@ public  class PlayerScript : MonoBehaviour {
 	public Vector3 pos;
 	private ParticleSystem partic;
 	private Vector3 partPos;
-	private bool BlackHole = false;
-	private bool Bfunc = false;
-	private bool dontwork = false;
-	private Collider2D B;
+	private bool sceneReady = false;
+	private bool portalOutPlayed = false;
+	private bool inPortal = false;
+	private Collider2D portalCollider;
 
 
 	public GameObject portal;
@@ -76,7 +76,7 @@ public  class PlayerScript : MonoBehaviour {
 	Color blink = new Color (1, 1, 1, 0);
 	Color fullcolor = new Color (1, 1, 1, 1);
 
-	private float PosX;
+	private float nextPointX;
 
 	public void Destroyhook()
 	{
@@ -86,10 +86,10 @@ public  class PlayerScript : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator destroyAll()
+	IEnumerator WaitScene()
 	{
 		yield return new WaitForSeconds(1.2f);
-		BlackHole = true;
+		sceneReady = true;
 	}
 	
 	IEnumerator Delaypassed()
@@ -98,7 +98,7 @@ public  class PlayerScript : MonoBehaviour {
 		passed = true;
 	}
 	
-	IEnumerator justWait()
+	IEnumerator DelayLeft()
 	{
 		yield return new WaitForSeconds(5f);
 		left = true;
@@ -187,8 +187,8 @@ public  class PlayerScript : MonoBehaviour {
 			Destroyhook ();
 
 			CurrentScore.CurrentScene = 1;
-			dontwork = true;
-			B = other;
+			inPortal = true;
+			portalCollider = other;
 		}
 		
 		
@@ -220,39 +220,39 @@ public  class PlayerScript : MonoBehaviour {
 		
 		
 	}
-	private void BHFunc(Collider2D B){
+	private void PullIntoPortal(Collider2D collision){
 
 		LoadSceneWhenReady();
 		dragging = true;
-		pos = B.transform.position;
-		if (!Bfunc) {
-			PortalOut(B);
+		pos = collision.transform.position;
+		if (!portalOutPlayed) {
+			PortalOut(collision);
 		}
 
 		
-		StartForce.gravityScale = 0.0f;
-		StartForce.mass = 50.0f;
+		rb.gravityScale = 0.0f;
+		rb.mass = 50.0f;
 	}
 
 	private void LoadSceneWhenReady(){
-		StartCoroutine(destroyAll());
-		if (BlackHole == true) {
+		StartCoroutine(WaitScene());
+		if (sceneReady == true) {
 			SceneManager.LoadScene("SceneEasy");
 		}
 	}
 
-	private void PortalOut(Collider2D B){
-		B.GetComponent<Animation> ().Play ("portalD");
+	private void PortalOut(Collider2D collision){
+		collision.GetComponent<Animation> ().Play ("portalD");
 		gameObject.GetComponent<Animation>().Play("playerPD");
 		
-		Bfunc = true;
+		portalOutPlayed = true;
 	}
 
-	void funcPlayer(){
+	void HandleDeathZone(){
 		if (gameObject != null) {
 			Vector3 pos = transform.position;
 			if (pos.y < -3 && end == false) {
-				StartCoroutine (Cl ());
+				StartCoroutine (EndFall ());
 				check = true;
 				if(CurrentScore.modeOn)
 				{
@@ -345,7 +345,7 @@ public  class PlayerScript : MonoBehaviour {
 
 			hardOn ();
 
-			StartCoroutine(justWait());
+			StartCoroutine(DelayLeft());
 			if (left == true) {
 				hardOff();
 			}
@@ -353,9 +353,9 @@ public  class PlayerScript : MonoBehaviour {
 		}
 
 		portal = GameObject.FindGameObjectWithTag("portal");
-		if (dontwork == true) {
+		if (inPortal == true) {
 
-			BHFunc(B);
+			PullIntoPortal(portalCollider);
 
 			if(CurrentScore.modeOn){
 			partPlayer.GetComponent<Animation> ().Play ("partFireOff");
@@ -364,7 +364,7 @@ public  class PlayerScript : MonoBehaviour {
 		}
 		partPlayer.transform.position = new Vector3 (transform.position.x, transform.position.y, partPlayer.transform.position.z);
 		if (dragging == true) {
-			StartForce.AddForce ((pos - transform.position).normalized * force);
+			rb.AddForce ((pos - transform.position).normalized * force);
 		}
 	}
 	
@@ -373,9 +373,9 @@ public  class PlayerScript : MonoBehaviour {
 		if (PauseButton == null) {
 			PauseButton = GameObject.FindGameObjectWithTag ("pause");
 		}
-		dontwork = false;
+		inPortal = false;
 		dragging = false;
-		Bfunc = false;
+		portalOutPlayed = false;
 		CurrentScore.CurrentScene = 0;
 		partic = part.GetComponent<ParticleSystem>();
 		mainbacks = GameObject.FindGameObjectsWithTag("mainback");
@@ -383,12 +383,12 @@ public  class PlayerScript : MonoBehaviour {
 
 		
 
-		PosX = transform.position.x;
+		nextPointX = transform.position.x;
 
 
 	Menubtns = GameObject.FindGameObjectsWithTag("MenuButtons");
-			StartForce = GetComponent<Rigidbody2D>();
-			StartForce.bodyType = RigidbodyType2D.Kinematic;
+			rb = GetComponent<Rigidbody2D>();
+			rb.bodyType = RigidbodyType2D.Kinematic;
 
 		AdditionalButtonsAreActive = false;
 		ShopButtonsAreActive = false;
@@ -401,9 +401,9 @@ public  class PlayerScript : MonoBehaviour {
 
 
 	}
-void func(){
+void PointUp(){
 
-		PosX += 10;
+		nextPointX += 10;
 		CurrentScore.localScore++;
 		CurrentScore.localLevelScore++;
 
@@ -419,12 +419,12 @@ void func(){
 
 
 
-		if (transform.position.x > PosX) {
-			func ();
+		if (transform.position.x > nextPointX) {
+			PointUp ();
 		}
 
 
-		funcPlayer ();
+		HandleDeathZone ();
 
 	Vector3 clic;
 			clic = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0);
@@ -452,21 +452,21 @@ void func(){
 
 				currentScore.GetComponent<Animation>().Play("StartScore");
 				StartCoroutine(Delay());
-				StartCoroutine(destroy());
+				StartCoroutine(HideMenus());
 				StartCoroutine(Delaypassed());
 			}
 		}
 
-		speed = StartForce.velocity.magnitude;
-		if (StartForce.velocity.magnitude > 21f) {
+		speed = rb.velocity.magnitude;
+		if (rb.velocity.magnitude > 21f) {
 			overspeed = true;
 		}else{
 			overspeed = false;
 		}
-		if (StartForce.velocity.magnitude >= 4.0f) {
+		if (rb.velocity.magnitude >= 4.0f) {
 			requiredSpeed = true;
 			reach = true;
-		} if (StartForce.velocity.magnitude < 4.0f) {
+		} if (rb.velocity.magnitude < 4.0f) {
 			requiredSpeed = false;
 			reach = false;
 		}
@@ -477,10 +477,10 @@ void func(){
 		yield return new WaitForSeconds(0.3f);
 
 		gameStarted = true;
-		StartForce.bodyType = RigidbodyType2D.Dynamic;
+		rb.bodyType = RigidbodyType2D.Dynamic;
 	}
 
-	IEnumerator destroy()
+	IEnumerator HideMenus()
 	{
 		yield return new WaitForSeconds(0.5f);
 
@@ -489,7 +489,7 @@ void func(){
 		}
 	}
 
-	IEnumerator Cl()
+	IEnumerator EndFall()
 	{
 		yield return new WaitForSeconds(0.3f);
 

@@ -35,15 +35,15 @@ public class newPlayer : MonoBehaviour
 
     public bool check;
 
-    Vector3 initPos;
+    Vector3 deathPosition;
     ParticleSystem deathPart;
     public Vector3 pos;
     public GameObject currentHook;
     bool PortalOn;
-    float t;
+    float nextPointX;
     bool sceneOn;
     bool inPortal;
-    Collider2D Trig;
+    Collider2D portalCollider;
     GameObject music;
 
 
@@ -80,8 +80,8 @@ public class newPlayer : MonoBehaviour
                 Restart.DeadByHazard = true;
                 // The death particles are moved to where the ball is before it is deactivated, so
                 // they play at the point of death.
-                initPos = transform.position;
-                part.transform.position = initPos;
+                deathPosition = transform.position;
+                part.transform.position = deathPosition;
 
                 deathPart.Play();
                 if (CurrentScore.modeOn == true)
@@ -110,7 +110,7 @@ public class newPlayer : MonoBehaviour
             inPortal = true;
             // The collider is kept so FixedUpdate can keep pulling toward it on every physics step
             // after this.
-            Trig = collision;
+            portalCollider = collision;
         }
         
     }
@@ -124,8 +124,8 @@ public class newPlayer : MonoBehaviour
     {
         Destroyhook();
         Restart.DeadByHazard = true;
-        initPos = transform.position;
-        part.transform.position = initPos;
+        deathPosition = transform.position;
+        part.transform.position = deathPosition;
 
         deathPart.Play();
         if (CurrentScore.modeOn == true)
@@ -140,9 +140,9 @@ public class newPlayer : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void deleteOffScreenObjects(Collider2D collision)
+    void PullIntoPortal(Collider2D collision)
         {
-            startDelay();
+            LoadSceneWhenReady();
             faced = true;
 
             pos = collision.transform.position;
@@ -159,7 +159,7 @@ public class newPlayer : MonoBehaviour
             rb.mass = 50;
         }
 
-        void startDelay()
+        void LoadSceneWhenReady()
         {
             StartCoroutine(waitScene());
 
@@ -202,13 +202,13 @@ public class newPlayer : MonoBehaviour
                 if (gameObject != null)
                 {
                 Vector3 entPos = transform.position;
-                // Below y = -3 the fall sequence runs on each frame until end5 sets end after 0.25
-                // s.
+                // Below y = -3 the fall sequence runs on each frame until EndFall sets end after
+                // 0.25 s.
                 if (entPos.y < -3 && end == false)
                     {
 
 
-                    StartCoroutine(end5());
+                    StartCoroutine(EndFall());
                         check = true;
 
 
@@ -242,12 +242,12 @@ public class newPlayer : MonoBehaviour
 
     private void Start()
     {
-        string color = PlayerPrefs.GetString("currentBall");
+        string currentBall = PlayerPrefs.GetString("currentBall");
             int n;
 
 
         // If the saved skin string does not parse, n stays 0 and the first skin is used.
-        int.TryParse(color, out n);
+        int.TryParse(currentBall, out n);
         if (CurrentScore.skins!=null)
         {
             GetComponent<SpriteRenderer>().sprite = CurrentScore.skins[n];
@@ -297,7 +297,7 @@ public class newPlayer : MonoBehaviour
 
         GetComponent<SpriteRenderer>().color = newColor;
     }
-    IEnumerator end5()
+    IEnumerator EndFall()
     {
         yield return new WaitForSeconds(0.25f);
         end = true;
@@ -308,7 +308,7 @@ public class newPlayer : MonoBehaviour
         portal = GameObject.FindGameObjectWithTag("portal");
         if (inPortal)
         {
-            deleteOffScreenObjects(Trig);
+            PullIntoPortal(portalCollider);
             if (CurrentScore.modeOn == true)
             {
                 partPlayer.GetComponent<Animation>().Play("partFireOff");
@@ -372,25 +372,23 @@ public class newPlayer : MonoBehaviour
         firebacks = GameObject.FindGameObjectsWithTag("fireback");
         deathPart = part.GetComponent<ParticleSystem>();
 
-        // t is the x position of the next point; e.g. starting at x = 0, points come at 10, 20,
-        // 30.
-        t = transform.position.x;
+        // nextPointX is the x position of the next point; e.g. starting at x = 0, points come at
+        // 10, 20, 30.
+        nextPointX = transform.position.x;
         rb = GetComponent<Rigidbody2D>();
     }
 
     void pointup()
     {
         // One point per call, so a jump of over 10 units in one frame still adds only one point.
-        t+=10;
+        nextPointX+=10;
         CurrentScore.localScore++;
         CurrentScore.localLevelScore++;
     }
 
     void Update()
     { 
-            float move = transform.position.x;
-    
-            if (move > t)
+            if (transform.position.x > nextPointX)
                 pointup();
 
             handleDeathZone();
