@@ -20,7 +20,7 @@ public class GenHard : MonoBehaviour{
 	private static GameObject NewSmallLevel;
 	private static GameObject NewBigLevel;
 
-    private bool PortalIsNotSpawned = false;
+    private bool portalSpawned = false;
 
     public GameObject Box;
     public GameObject Gold;
@@ -35,7 +35,7 @@ public class GenHard : MonoBehaviour{
     public bool LevelAppeared = false;
 
 	void Start () {
-        PortalIsNotSpawned = false;
+        portalSpawned = false;
 
 		// Levels[0] is added twice so that the first AddAfter in Update finds a Previous node with
 		// a known prefab and uses the Levels[0] gap.
@@ -55,7 +55,7 @@ public class GenHard : MonoBehaviour{
         {
 			// Скрытый уровень
 
-			if (CurrentScore.localLevelScore > 100 && !PortalIsNotSpawned && PlayerPrefs.GetString("VIP") == "Bought")
+			if (CurrentScore.localLevelScore > 100 && !portalSpawned && PlayerPrefs.GetString("VIP") == "Bought")
             {
                 RanArray.AddAfter(RanArray.Last, Portal);
                 if (RanArray.Count > 0)
@@ -79,7 +79,7 @@ public class GenHard : MonoBehaviour{
                 }
                 Instantiate(Portal, transform.position, Quaternion.identity); // Появление секрета
 
-                PortalIsNotSpawned = true;
+                portalSpawned = true;
             }
 
 
@@ -247,15 +247,15 @@ public class GenHard : MonoBehaviour{
                             if(UnityEngine.Random.Range(0, 2) == 0 && CurrentScore.localLevelScore >= 5)
                             {
 
-                                Vector3 Dnew_position = new Vector3(UnityEngine.Random.Range(transform.position.x - 3, transform.position.x + 3), transform.position.y + 16, transform.position.z);
+                                Vector3 pickupPosition = new Vector3(UnityEngine.Random.Range(transform.position.x - 3, transform.position.x + 3), transform.position.y + 16, transform.position.z);
 
                                 if (UnityEngine.Random.Range(0, 5) == 0)
                                 {
-                                    Instantiate(Gold, Dnew_position, Quaternion.identity);
+                                    Instantiate(Gold, pickupPosition, Quaternion.identity);
                                 }
                                 else
                                 {
-                                    Instantiate(Box, Dnew_position, Quaternion.identity);
+                                    Instantiate(Box, pickupPosition, Quaternion.identity);
                                 }
 
                             }

@@ -29,13 +29,13 @@ public class GenImpossible : MonoBehaviour
     /// read, to find the previous piece and choose the spacing for the new one.
     /// </summary>
     private LinkedList<GameObject> list = new LinkedList<GameObject>();
-    private int i = 0;
+    private int levelChoice = 0;
     public bool LevelAppeared = false;
     /// <summary>
-    /// Thing is extra horizontal gap added on top of most base spacings. For example, a Levels[0]
+    /// space is extra horizontal gap added on top of most base spacings. For example, a Levels[0]
     /// after a Levels[0] moves x by 8 + 2 = 10.
     /// </summary>
-    float Thing = 2f;
+    float space = 2f;
 
     /// <summary>
     /// Two entries are seeded so that, once the first piece is appended, list.Last.Previous always
@@ -51,16 +51,16 @@ public class GenImpossible : MonoBehaviour
     {
         // The roll is drawn every frame, but it only matters on a frame where a piece is placed.
         // Range(0, 6) with ints gives 0 through 5, one value per case.
-        i = UnityEngine.Random.Range(0, 6);
+        levelChoice = UnityEngine.Random.Range(0, 6);
         if (transform.position.x < GenPoint.position.x)
         {
-            switch (i)
+            switch (levelChoice)
             {
                 case 0:
-                    // z is 0, 1 or 2. That gives a two-in-three chance of the rotating variant and
-                    // one in three of the plain one.
-                    int z = UnityEngine.Random.Range(0, 3);
-                    if (z == 0 || z == 1)
+                    // roll0 is 0, 1 or 2. That gives a two-in-three chance of the rotating variant
+                    // and one in three of the plain one.
+                    int roll0 = UnityEngine.Random.Range(0, 3);
+                    if (roll0 == 0 || roll0 == 1)
                     {
                         // The new piece is appended before spacing is chosen. After this,
                         // list.Last is the new piece and list.Last.Previous is the piece it
@@ -77,24 +77,24 @@ public class GenImpossible : MonoBehaviour
                             if(list.Last.Previous.Value == bigLevel){
                             // The gap depends on the length of the previous piece. For example,
                             // after a big piece, x moves 27 + 2 = 29.
-                            transform.position = new Vector3(transform.position.x+27f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+27f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                             if(list.Last.Previous.Value == superBigLevel){
-                            transform.position = new Vector3(transform.position.x+54f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+54f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                             if(list.Last.Previous.Value == smallLevel){
-                            transform.position = new Vector3(transform.position.x+13f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+13f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2]){
-                            transform.position = new Vector3(transform.position.x+8f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+8f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1])
                             {
-                            transform.position = new Vector3(transform.position.x+11.5f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+11.5f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0])
                             {
-                            transform.position = new Vector3(transform.position.x+10f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                            transform.position = new Vector3(transform.position.x+10f+space, UnityEngine.Random.Range(3f, 7f), -1);
                             }
                         }
                         Instantiate(RotatingUpLevels[0], transform.position, Quaternion.identity);
@@ -109,22 +109,22 @@ public class GenImpossible : MonoBehaviour
                             if(list.Last.Previous.Value == bigLevel){
                             // Plain pieces are placed higher than rotating ones, with y in [7, 12)
                             // rather than [3, 7). z is fixed at -1 for every piece.
-                            transform.position = new Vector3(transform.position.x+27f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+27f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                             if(list.Last.Previous.Value == superBigLevel){
-                            transform.position = new Vector3(transform.position.x+54f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+54f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                             if(list.Last.Previous.Value == smallLevel){
-                            transform.position = new Vector3(transform.position.x+11f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+11f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2]){
-                            transform.position = new Vector3(transform.position.x+7f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+7f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1]){
-                            transform.position = new Vector3(transform.position.x+9.5f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+9.5f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0]){
-                            transform.position = new Vector3(transform.position.x+8f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                            transform.position = new Vector3(transform.position.x+8f+space, UnityEngine.Random.Range(7f, 12f), -1);
                             }
                         }
                         Instantiate(Levels[0], transform.position, Quaternion.identity);
@@ -132,29 +132,29 @@ public class GenImpossible : MonoBehaviour
                     }
                     break;
                 case 1:
-                    int y = UnityEngine.Random.Range(0, 3);
-                    if (y == 0)
+                    int roll1 = UnityEngine.Random.Range(0, 3);
+                    if (roll1 == 0)
                     {
                         list.AddAfter(list.Last, RotatingUpLevels[1]);
                         if (list.Count > 0)
                         {
                             if(list.Last.Previous.Value == bigLevel){
-                            transform.position = new Vector3(transform.position.x+30f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+30f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                             if(list.Last.Previous.Value == superBigLevel){
-                            transform.position = new Vector3(transform.position.x+53f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+53f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                             if(list.Last.Previous.Value == smallLevel){
-                            transform.position = new Vector3(transform.position.x+14f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+14f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2]){
-                            transform.position = new Vector3(transform.position.x+9.5f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+9.5f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1]){
-                            transform.position = new Vector3(transform.position.x+12f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+12f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                             if(list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0]){
-                            transform.position = new Vector3(transform.position.x+10f+Thing, UnityEngine.Random.Range(3f,7f), -1);
+                            transform.position = new Vector3(transform.position.x+10f+space, UnityEngine.Random.Range(3f,7f), -1);
                             }
                         }
                         Instantiate(RotatingUpLevels[1], transform.position, Quaternion.identity);
@@ -168,7 +168,7 @@ public class GenImpossible : MonoBehaviour
                         if (list.Count > 0)
                         {
                             if(list.Last.Previous.Value == bigLevel){
-                            // This branch adds no Thing, so the gaps before a plain Levels[1] are
+                            // This branch adds no space, so the gaps before a plain Levels[1] are
                             // 2 units tighter than the base values used in most other branches.
                             transform.position = new Vector3(transform.position.x+29f, UnityEngine.Random.Range(7f, 12f), -1);
                             }
@@ -212,29 +212,29 @@ public class GenImpossible : MonoBehaviour
                     // 1 places a Levels[1] piece instead.
                     if (CurrentScore.localLevelScore >= 10)
                     {
-                        int x = UnityEngine.Random.Range(0, 3);
-                        if (x == 0 || x == 1)
+                        int roll2 = UnityEngine.Random.Range(0, 3);
+                        if (roll2 == 0 || roll2 == 1)
                         {
                             list.AddAfter(list.Last, RotatingUpLevels[2]);
                             if (list.Count > 0)
                             {
                                 if(list.Last.Previous.Value == bigLevel){
-                                transform.position = new Vector3(transform.position.x+27f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+27f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                                 if(list.Last.Previous.Value == superBigLevel){
-                                transform.position = new Vector3(transform.position.x+52f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+52f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                                 if(list.Last.Previous.Value == smallLevel){
-                                transform.position = new Vector3(transform.position.x+12f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+12f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2]){
-                                transform.position = new Vector3(transform.position.x+7f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+7f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1]){
-                                transform.position = new Vector3(transform.position.x+9.5f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+9.5f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0]){
-                                transform.position = new Vector3(transform.position.x+9f+Thing, UnityEngine.Random.Range(3f, 7f), -1);
+                                transform.position = new Vector3(transform.position.x+9f+space, UnityEngine.Random.Range(3f, 7f), -1);
                                 }
                             }
                             Instantiate(RotatingUpLevels[2], transform.position, Quaternion.identity);
@@ -247,22 +247,22 @@ public class GenImpossible : MonoBehaviour
                             if (list.Count > 0)
                             {
                                 if(list.Last.Previous.Value == bigLevel){
-                                transform.position = new Vector3(transform.position.x+26f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+26f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                                 if(list.Last.Previous.Value == superBigLevel){
-                                transform.position = new Vector3(transform.position.x+52f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+52f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                                 if(list.Last.Previous.Value == smallLevel){
-                                transform.position = new Vector3(transform.position.x+11f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+11f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2]){
-                                transform.position = new Vector3(transform.position.x+6f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+6f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1]){
-                                transform.position = new Vector3(transform.position.x+8f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+8f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                                 if(list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0]){
-                                transform.position = new Vector3(transform.position.x+7f+Thing, UnityEngine.Random.Range(7f, 12f), -1);
+                                transform.position = new Vector3(transform.position.x+7f+space, UnityEngine.Random.Range(7f, 12f), -1);
                                 }
                             }
                             Instantiate(Levels[2], transform.position, Quaternion.identity);
@@ -289,15 +289,15 @@ public class GenImpossible : MonoBehaviour
                             // out a large piece coming directly before.
                             if (list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2])
                             {
-                                transform.position = new Vector3(transform.position.x + 19f + Thing, UnityEngine.Random.Range(10f, 13f), -1);
+                                transform.position = new Vector3(transform.position.x + 19f + space, UnityEngine.Random.Range(10f, 13f), -1);
                             }
                             if (list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1])
                             {
-                                transform.position = new Vector3(transform.position.x + 21f + Thing, UnityEngine.Random.Range(10f, 13f), -1);
+                                transform.position = new Vector3(transform.position.x + 21f + space, UnityEngine.Random.Range(10f, 13f), -1);
                             }
                             if (list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0])
                             {
-                                transform.position = new Vector3(transform.position.x + 20f + Thing, UnityEngine.Random.Range(10f, 13f), -1);
+                                transform.position = new Vector3(transform.position.x + 20f + space, UnityEngine.Random.Range(10f, 13f), -1);
                             }
                         }
                         Instantiate(smallLevel, transform.position, Quaternion.identity);
@@ -329,15 +329,15 @@ public class GenImpossible : MonoBehaviour
                                 // The int overload of Range returns 11 or 12 only, so big pieces
                                 // sit at one of two whole heights, unlike the float ranges used
                                 // elsewhere.
-                                transform.position = new Vector3(transform.position.x + 7f + Thing, (UnityEngine.Random.Range(11, 13)), -1);
+                                transform.position = new Vector3(transform.position.x + 7f + space, (UnityEngine.Random.Range(11, 13)), -1);
                             }
                             if (list.Last.Previous.Value == Levels[1] || list.Last.Previous.Value == RotatingUpLevels[1])
                             {
-                                transform.position = new Vector3(transform.position.x + 9f + Thing, (UnityEngine.Random.Range(11, 13)), -1);
+                                transform.position = new Vector3(transform.position.x + 9f + space, (UnityEngine.Random.Range(11, 13)), -1);
                             }
                             if (list.Last.Previous.Value == Levels[0] || list.Last.Previous.Value == RotatingUpLevels[0])
                             {
-                                transform.position = new Vector3(transform.position.x + 8f + Thing, (UnityEngine.Random.Range(11, 13)), -1);
+                                transform.position = new Vector3(transform.position.x + 8f + space, (UnityEngine.Random.Range(11, 13)), -1);
                             }
                         }
                         Instantiate(bigLevel, transform.position, Quaternion.identity);
@@ -362,7 +362,7 @@ public class GenImpossible : MonoBehaviour
                         {
                             if (list.Last.Previous.Value == Levels[2] || list.Last.Previous.Value == RotatingUpLevels[2])
                             {
-                                // No Thing is added here, so the gap before a super big piece is
+                                // No space is added here, so the gap before a super big piece is
                                 // the base value alone.
                                 transform.position = new Vector3(transform.position.x + 6f, UnityEngine.Random.Range(11f, 13f), -1);
                             }

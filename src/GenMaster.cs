@@ -31,14 +31,14 @@ public class GenMaster : MonoBehaviour
     /// This becomes true once the portal has spawned, so the portal appears at most once per run of
     /// this component.
     /// </summary>
-    private bool appear;
+    private bool portalAppeared;
     public Transform GenPoint;
     /// <summary>
     /// This keeps the prefab of every spawned section in order. Only the last two entries are read:
     /// the new one and the one before it, which sets the spacing.
     /// </summary>
     private System.Collections.Generic.LinkedList<GameObject> levels = new System.Collections.Generic.LinkedList<GameObject>();
-    private int i;
+    private int levelChoice;
     /// <summary>
     /// This is extra horizontal gap added to most offsets. Branches that spawn Levels[1] without
     /// rotation leave it out.
@@ -52,7 +52,7 @@ public class GenMaster : MonoBehaviour
 
     private void Start()
     {
-        appear = false;
+        portalAppeared = false;
         // Two seed entries make levels.Last.Previous non-null from the first spawn on. The first
         // spawn then spaces itself as if it followed Levels[0].
         levels.AddFirst(Levels[0]);
@@ -61,17 +61,17 @@ public class GenMaster : MonoBehaviour
 
     void Update()
     {
-        // Random.Range(int, int) excludes its upper bound, so i is 0 to 5. Cases 0 to 2 are basic
-        // sections and 3 to 5 are special ones. The value is rolled every frame, even when nothing
-        // spawns.
-        i = Random.Range(0, 6);
+        // Random.Range(int, int) excludes its upper bound, so levelChoice is 0 to 5. Cases 0 to 2
+        // are basic sections and 3 to 5 are special ones. The value is rolled every frame, even
+        // when nothing spawns.
+        levelChoice = Random.Range(0, 6);
         // While the cursor is behind GenPoint, one section spawns per frame until the cursor
         // passes it.
         if (transform.position.x < GenPoint.position.x)
         {
             // The portal takes over once the score goes above 150. The switch below runs only at
             // 150 or less, so after the portal nothing else spawns.
-            if (CurrentScore.localLevelScore > 150 && appear == false)
+            if (CurrentScore.localLevelScore > 150 && portalAppeared == false)
             {
                 levels.AddAfter(levels.Last, Portal);
                 // This is always true right after an AddAfter. Last.Previous is the entry that was
@@ -95,14 +95,14 @@ public class GenMaster : MonoBehaviour
                     }
                 }
                 Instantiate(Portal, transform.position, Quaternion.identity);
-                appear = true;
+                portalAppeared = true;
             }
 
             if (CurrentScore.localLevelScore <= 150)
             {
                 // Cases 3 to 5 try a special section and fall back to a random basic one when the
                 // score window or LevelAppeared rules it out.
-                switch (i)
+                switch (levelChoice)
                 {
                     case 0:
                         SpawnLevel0();
@@ -387,12 +387,12 @@ public class GenMaster : MonoBehaviour
             // and Box are equally likely.
             if (Random.Range(0, 2) == 0 && CurrentScore.localLevelScore >= 5)
             {
-                float x1 = Random.Range(transform.position.x - 3, transform.position.x + 3);
-                Vector3 goldPosition = new Vector3(x1, transform.position.y + 16, transform.position.z);
+                float pickupX = Random.Range(transform.position.x - 3, transform.position.x + 3);
+                Vector3 pickupPosition = new Vector3(pickupX, transform.position.y + 16, transform.position.z);
                 if (Random.Range(0, 2) == 0)
-                    Instantiate(Gold, goldPosition, Quaternion.identity);
+                    Instantiate(Gold, pickupPosition, Quaternion.identity);
                 else
-                    Instantiate(Box, goldPosition, Quaternion.identity);
+                    Instantiate(Box, pickupPosition, Quaternion.identity);
 
             }
             Instantiate(Levels[1], transform.position, Quaternion.identity);

@@ -264,11 +264,11 @@ public class GenNormal : MonoBehaviour
                             {
                                 // The float Range is inclusive at both ends, so the box can land
                                 // exactly 3 units either side.
-                                float chooseSide = UnityEngine.Random.Range(transform.position.x - 3, transform.position.x + 3);
+                                float boxX = UnityEngine.Random.Range(transform.position.x - 3, transform.position.x + 3);
  
-                                Vector3 boxRelativePosition = new Vector3(chooseSide,
+                                Vector3 boxPosition = new Vector3(boxX,
                                     transform.position.y + 16, transform.position.z);
-                                Instantiate(Box, boxRelativePosition, Quaternion.identity);
+                                Instantiate(Box, boxPosition, Quaternion.identity);
                             }
                             Instantiate(Levels[1], transform.position, Quaternion.identity);
                             LevelAppeared = false;
