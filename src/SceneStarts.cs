@@ -6,7 +6,7 @@ public class SceneStarts : MonoBehaviour
 {
     public GameObject player;
     public float speed;
-    private float forceForce = 23f;
+    private float pushForce = 23f;
     public bool done;
 
     /// <summary>
@@ -19,12 +19,12 @@ public class SceneStarts : MonoBehaviour
         {
             // A new coroutine is started on every step until done; the first to finish after 1 s
             // ends the push.
-            StartCoroutine(doStuff());
+            StartCoroutine(EndPush());
             moveBall();
         }
     }
 
-    IEnumerator doStuff()
+    IEnumerator EndPush()
     {
         yield return new WaitForSeconds(1f);
         done = true;
@@ -34,7 +34,7 @@ public class SceneStarts : MonoBehaviour
     {
         Vector3 dir = new Vector3(1, 1, 0);
 
-        player.GetComponent<Rigidbody2D>().AddForce(dir * forceForce);
+        player.GetComponent<Rigidbody2D>().AddForce(dir * pushForce);
     }
 
 }

@@ -58,7 +58,7 @@ public class Scrolling : MonoBehaviour
     {
         // The right tile moves to backgroundSize left of the left tile, with z fixed at 10. The
         // index then wraps, for example 0 → Length-1.
-        layers[rightIndex].position = new Vector3((layers[leftIndex].position.x - backgroundSize * 1), layers[leftIndex].position.y, 10);
+        layers[rightIndex].position = new Vector3(layers[leftIndex].position.x - backgroundSize, layers[leftIndex].position.y, 10);
         leftIndex = rightIndex;
         rightIndex--;
         if (rightIndex < 0)
@@ -67,7 +67,7 @@ public class Scrolling : MonoBehaviour
 
     void ScrollRight()
     {
-        layers[leftIndex].position = new Vector3(layers[rightIndex].position.x + backgroundSize * 1, layers[rightIndex].position.y, 10);
+        layers[leftIndex].position = new Vector3(layers[rightIndex].position.x + backgroundSize, layers[rightIndex].position.y, 10);
         rightIndex = leftIndex;
         leftIndex++;
         if (leftIndex == layers.Length)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 using System.Collections;
 
@@ -35,7 +34,7 @@ public class SnapScrolling : MonoBehaviour
 
 	public GameObject shop;
 	public Transform check;
-	Transform co;
+	Transform checkMark;
 
 	public GameObject content;						//references to content with a HORIZONTAL LAYOUT GROUP component
     public ScrollRect scrollRect;
@@ -102,8 +101,8 @@ public class SnapScrolling : MonoBehaviour
 		// transparent.
 		Color c = new Color(1, 1, 1, 0);
 		panPrefabBall.GetComponent<Image>().color = c;
-		co = Object.Instantiate(check);
-		co.GetComponent<SpriteRenderer> ().color = c;
+		checkMark = Object.Instantiate(check);
+		checkMark.GetComponent<SpriteRenderer> ().color = c;
 
         contentRect = GetComponent<RectTransform>();
         instPans = new GameObject[panCount1];
@@ -136,8 +135,8 @@ public class SnapScrolling : MonoBehaviour
        
 
 		// Finishes the last panel, which the loop skips.
-		instPans[24].GetComponent<Image>().sprite = spritesBalls[24];
-		instPans[24].name = (24).ToString();
+		instPans[panCount1 - 1].GetComponent<Image>().sprite = spritesBalls[panCount1 - 1];
+		instPans[panCount1 - 1].name = (panCount1 - 1).ToString();
 
 
 
@@ -161,19 +160,19 @@ public class SnapScrolling : MonoBehaviour
 	{
 		// 1.3 matches the largest scale that FixedUpdate produces.
 		instPans[a].transform.localScale = new UnityEngine.Vector3(1.3f, 1.3f, 1.3f);
-		co.SetParent(instPans[a].transform);
-		co.position = new UnityEngine.Vector3(instPans[a].transform.position.x + 2.5f, instPans[a].transform.position.y - 2.5f, instPans[a].transform.position.z);
-		co.localScale = new UnityEngine.Vector3(75f, 75f, 75f);
+		checkMark.SetParent(instPans[a].transform);
+		checkMark.position = new UnityEngine.Vector3(instPans[a].transform.position.x + 2.5f, instPans[a].transform.position.y - 2.5f, instPans[a].transform.position.z);
+		checkMark.localScale = new UnityEngine.Vector3(75f, 75f, 75f);
 	}
 
 	public void CheckAppearing()
 	{
-		co.GetComponent<Animation>().Play("checkAppearing");
+		checkMark.GetComponent<Animation>().Play("checkAppearing");
 	}
 
 	public void CheckDisAppearing()
 	{
-		co.GetComponent<Animation>().Play("checkDisAppearing");
+		checkMark.GetComponent<Animation>().Play("checkDisAppearing");
 		
 	}
 	public void partPlay()

@@ -16,15 +16,15 @@ public class hardlevels : MonoBehaviour
     void Update()
     {
         Vector3 Mousepos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
-        Vector3 v3 = Camera.main.ScreenToWorldPoint(Mousepos);
+        Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Mousepos);
 
         // A tap counts only if it lands above and to the left of `point`, and only while
         // ButtonActive is set.
         if (Input.GetMouseButtonUp(0))
         {
-            if (point.transform.position.y < v3.y)
+            if (point.transform.position.y < tapPosition.y)
             {
-                if (point.transform.position.x > v3.x)
+                if (point.transform.position.x > tapPosition.x)
                 {
                     if (ButtonActive == true)
                     {
@@ -44,9 +44,9 @@ public class hardlevels : MonoBehaviour
         // The VIP path is a separate check, so a tap triggers exactly one of the two paths.
         if (Input.GetMouseButtonUp(0))
         {
-            if (point.transform.position.y < v3.y)
+            if (point.transform.position.y < tapPosition.y)
             {
-                if (point.transform.position.x > v3.x)
+                if (point.transform.position.x > tapPosition.x)
                 {
                     if (ButtonActive == true)
                     {

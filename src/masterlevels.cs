@@ -15,13 +15,13 @@ public class masterlevels : MonoBehaviour
     void Update()
     {
         Vector3 Mousepos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
-        Vector3 v3 = Camera.main.ScreenToWorldPoint(Mousepos);
+        Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Mousepos);
 
         if (Input.GetMouseButtonUp(0))
         {
-            if (point.transform.position.y < v3.y)
+            if (point.transform.position.y < tapPosition.y)
             {
-                if (point.transform.position.x > v3.x)
+                if (point.transform.position.x > tapPosition.x)
                 {
                     if (ButtonActive == true)
                     {

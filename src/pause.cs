@@ -17,7 +17,7 @@ public class pause : MonoBehaviour
     public bool act;
     public bool pas;
 
-    Vector3 ppp;
+    Vector3 pointerPosition;
 
     // Start is called before the first frame update
     void Start()
@@ -36,10 +36,10 @@ public class pause : MonoBehaviour
         pas = gamePaused;
         // Mouse position turned into world space so it can be compared with the point object's
         // position.
-        Vector3 mousePosision = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 position = Camera.main.ScreenToWorldPoint(mousePosision);
+        Vector3 mousePosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 position = Camera.main.ScreenToWorldPoint(mousePosition);
 
-        ppp = position;
+        pointerPosition = position;
 
         if (Input.GetMouseButtonUp(0))
         {
@@ -66,8 +66,8 @@ public class pause : MonoBehaviour
     {
         // False only when the last pointer position was in the pause area, above and left of
         // point.
-        if(point.transform.position.y<ppp.y)
-            if(point.transform.position.x > ppp.x)
+        if(point.transform.position.y<pointerPosition.y)
+            if(point.transform.position.x > pointerPosition.x)
         {
             return false;
         }
