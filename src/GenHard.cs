@@ -30,7 +30,7 @@ public class GenHard : MonoBehaviour{
 
     LinkedList<GameObject> RanArray = new LinkedList<GameObject>();
 
-    int ChooseLevel;
+    int levelChoice;
 
     public bool LevelAppeared = false;
 
@@ -47,7 +47,7 @@ public class GenHard : MonoBehaviour{
     {
         // Range(int, int) excludes the upper bound, so this yields 0 to 4, one value per switch
         // case. It is rolled every frame even when no section is added.
-        ChooseLevel = UnityEngine.Random.Range(0, 5); // выбираем рандомный уровень
+        levelChoice = UnityEngine.Random.Range(0, 5); // выбираем рандомный уровень
         // The generator only advances when it is behind GenPoint, and each placement moves it
         // forward by 6 to 30 units, so sections keep being added one per frame until it has passed
         // GenPoint.
@@ -88,14 +88,14 @@ public class GenHard : MonoBehaviour{
 
 			if (CurrentScore.localLevelScore <= 100 && PlayerPrefs.GetString("VIP") == "Bought" || PlayerPrefs.GetString("VIP") != "Bought")
             {
-				switch (ChooseLevel)
+				switch (levelChoice)
 				{
 					case 0:
 
-                        int ran_i = UnityEngine.Random.Range(0, 3);
+                        int roll0 = UnityEngine.Random.Range(0, 3);
                         // Two of three rolls pick the rotating variant, so case 0 gives
                         // RotatingUpLevels[0] about 2/3 of the time and Levels[0] about 1/3.
-                        if(ran_i == 0 || ran_i == 1)
+                        if(roll0 == 0 || roll0 == 1)
                         {
                             RanArray.AddAfter(RanArray.Last, RotatingUpLevels[0]);  // случайный выбор уровня
                             // After AddAfter, the list holds at least three nodes, counting the
@@ -179,10 +179,10 @@ public class GenHard : MonoBehaviour{
 					case 1:
 
 
-                        int r_i = UnityEngine.Random.Range(0, 3);
+                        int roll1 = UnityEngine.Random.Range(0, 3);
                         // Here only one roll in three picks the rotating variant, unlike cases 0
                         // and 2, which use two in three.
-                        if (r_i == 0)
+                        if (roll1 == 0)
                         {
                             RanArray.AddAfter(RanArray.Last, RotatingUpLevels[1]);  // случайный выбор уровня
                             if (RanArray.Count > 0) // проверка чтоб при первом запуске не было null
@@ -274,8 +274,8 @@ public class GenHard : MonoBehaviour{
                         // Below a score of 5, a roll of 2 falls through to case 1 instead.
                         if(CurrentScore.localLevelScore >= 5)
                         {
-                            int rand_1 = UnityEngine.Random.Range(0, 3);
-                            if(rand_1 == 0 || rand_1 == 1)
+                            int roll2 = UnityEngine.Random.Range(0, 3);
+                            if(roll2 == 0 || roll2 == 1)
                             {
                                 RanArray.AddAfter(RanArray.Last, RotatingUpLevels[2]);  // случайный выбор уровня
                                 if (RanArray.Count > 0) // проверка чтоб при первом запуске не было null

@@ -236,13 +236,13 @@ public class GenMaster : MonoBehaviour
     }
 
     /// <summary>
-    /// This spawns Levels[0], or its rotating variant with a 2 in 3 chance (m is 0 or 1). The gap
-    /// depends on the previous entry, which can be a special section.
+    /// This spawns Levels[0], or its rotating variant with a 2 in 3 chance (roll is 0 or 1). The
+    /// gap depends on the previous entry, which can be a special section.
     /// </summary>
     private void SpawnLevel0()
     {
-        int m = Random.Range(0, 3);
-        if (m == 0 || m == 1)
+        int roll = Random.Range(0, 3);
+        if (roll == 0 || roll == 1)
         {
             levels.AddAfter(levels.Last, RotatingUpLevels[0]);
             if (levels.Count > 0)
@@ -408,9 +408,9 @@ public class GenMaster : MonoBehaviour
     {
         if (CurrentScore.localLevelScore >= 5)
         {
-            // j is 0 to 2. The values 0 and 1 give the rotating variant, a 2 in 3 chance.
-            int j = Random.Range(0, 3);
-            if (j == 0 || j == 1)
+            // roll is 0 to 2. The values 0 and 1 give the rotating variant, a 2 in 3 chance.
+            int roll = Random.Range(0, 3);
+            if (roll == 0 || roll == 1)
             {
                 levels.AddAfter(levels.Last, RotatingUpLevels[2]);
                 if (levels.Count > 0)

@@ -119,7 +119,7 @@ public class Restart : MonoBehaviour
         if (Resume.usedrevive)
         {
 
-            StartCoroutine(doesDiedBoolShouldBeTrue());
+            StartCoroutine(ResetReadyToDie());
         }
         de = died;
         if (died == true)
@@ -142,7 +142,7 @@ public class Restart : MonoBehaviour
 
 
     }
-    IEnumerator doesDiedBoolShouldBeTrue()
+    IEnumerator ResetReadyToDie()
     {
         yield return new WaitForSeconds(2f);
         readytodie = true;
